@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -55,6 +56,40 @@ namespace ZoomIn.Tests
 		public static PictureBox View(Form form)
 		{
 			return (PictureBox)form.Controls["boxCopy"];
+		}
+
+		/// <summary>
+		/// Raises a mouse event on the control, as the message loop does for a real one.
+		/// </summary>
+		public static void Mouse(Control control, string name, int x, int y)
+		{
+			typeof(Control).GetMethod("OnMouse" + name, BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		/// <summary>
+		/// Sends a key press through the form's own key handling.
+		/// </summary>
+		public static void Key(Form form, Keys key)
+		{
+			Message msg = Message.Create(form.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+			form.PreProcessMessage(ref msg);
+		}
+
+		/// <summary>
+		/// A plain window of one colour on the screen, for the captures to see.
+		/// </summary>
+		public static Form Patch(Color color, Rectangle bounds)
+		{
+			Form patch = new Form();
+			patch.FormBorderStyle = FormBorderStyle.None;
+			patch.StartPosition = FormStartPosition.Manual;
+			patch.BackColor = color;
+			patch.Bounds = bounds;
+			patch.Show();
+			patch.Bounds = bounds;
+			Application.DoEvents();
+			return patch;
 		}
 	}
 }

@@ -574,7 +574,7 @@ namespace ZoomIn
 				// GetPixel reads the zoomed image under the cursor, not the raw capture, so the
 				// colour shown is what is drawn there, grid lines included. Points over the ruler
 				// are skipped and the colour labels keep their last value.
-				if (e.X >= ruler && e.Y >= ruler && boxCopy.Image is Bitmap)
+				if (e.X >= ruler && e.Y >= ruler && boxCopy.Image is Bitmap && e.X < boxCopy.Image.Width && e.Y < boxCopy.Image.Height)
 				{
 					Bitmap bmp = boxCopy.Image as Bitmap;
 					Color color = bmp.GetPixel(e.X, e.Y);
@@ -610,6 +610,9 @@ namespace ZoomIn
 		{
 			boxCopy.Capture = false;
 			box.Hide();
+			// Mono shows the box opaque, so capture again once it is gone.
+			Application.DoEvents ();
+			CaptureBox(boxCopy, box);
 		}
 		#endregion
 
@@ -629,7 +632,7 @@ namespace ZoomIn
 			// set box position 
 			box.Location = new Point(screenPos.X - box.Width / 2, screenPos.Y - box.Height / 2);
 			
-			CaptureBox(parent, box);
+			CaptureBox(parent, box, true);
 			
 		}
 		/// <summary>
@@ -655,7 +658,12 @@ namespace ZoomIn
 			
 			try
 			{
-				buffg.CopyFromScreen(box.Left, box.Top, 0, 0, box.Size, CopyPixelOperation.SourceCopy);
+				// Mono throws for a region partly off the screen, so only the part on it is copied.
+				Rectangle src = Rectangle.Intersect(box.Bounds, SystemInformation.VirtualScreen);
+				if (!src.IsEmpty)
+				{
+					buffg.CopyFromScreen(src.X, src.Y, src.X - box.Left, src.Y - box.Top, src.Size, CopyPixelOperation.SourceCopy);
+				}
 				
 				newg.InterpolationMode = InterpolationMode.NearestNeighbor;
 				// Nearest-neighbour scaling keeps each source pixel as a solid zoom x zoom block.
