@@ -17,23 +17,35 @@ namespace ZoomIn.Tests
 	/// </summary>
 	static class App
 	{
-		public static string ConfigPath
-		{
-			get { return Path.Combine(Common.UserDirectory, Common.DefaultConfigName); }
-		}
-
 		public static Config Reset()
 		{
-			File.Delete(ConfigPath);
+			File.Delete(Path.Combine(Common.UserDirectory, Common.DefaultConfigName));
 			return Common.GetUserConfig();
 		}
 
-		public static Main Open()
+		/// <summary>
+		/// Fresh settings with the window placed clear of the capture box's start at the top-left.
+		/// </summary>
+		public static Config Away()
 		{
+			Config config = Reset();
+			config.WriteInteger("/Window/Position", "Left", 300);
+			config.WriteInteger("/Window/Position", "Top", 300);
+			return config;
+		}
+
+		public static Main Open(Config config)
+		{
+			config.Save();
 			Main form = new Main();
 			form.Show();
 			Application.DoEvents();
 			return form;
+		}
+
+		public static string Saved(string section, string key)
+		{
+			return Common.GetUserConfig().ReadString(section, key, null);
 		}
 
 		/// <summary>
@@ -56,6 +68,11 @@ namespace ZoomIn.Tests
 		public static PictureBox View(Form form)
 		{
 			return (PictureBox)form.Controls["boxCopy"];
+		}
+
+		public static Color Pixel(Form form, int x, int y)
+		{
+			return Color.FromArgb(((Bitmap)View(form).Image).GetPixel(x, y).ToArgb());
 		}
 
 		/// <summary>
@@ -87,9 +104,60 @@ namespace ZoomIn.Tests
 			patch.BackColor = color;
 			patch.Bounds = bounds;
 			patch.Show();
-			patch.Bounds = bounds;
 			Application.DoEvents();
 			return patch;
+		}
+
+		/// <summary>
+		/// Answers the next modal dialog once it shows, from inside its own message loop.
+		/// </summary>
+		public static void Answer(Action<Form> answer)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+				{
+					if (open.Modal && open.Visible)
+					{
+						timer.Dispose();
+						answer(open);
+						return;
+					}
+				}
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// Mono's X11 clipboard serves no image back, not even to this process, so what
+		/// Clipboard.SetImage stored is read from Mono's own clipboard store.
+		/// </summary>
+		public static Bitmap ClipboardImage()
+		{
+			Image image = Clipboard.GetImage();
+			if (image == null)
+			{
+				object store = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11")
+					.GetField("Clipboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+				image = (Image)store.GetType().GetMethod("GetImage").Invoke(store, null);
+			}
+			return (Bitmap)image;
+		}
+
+		/// <summary>
+		/// Runs the message loop until the condition holds or ten seconds pass.
+		/// </summary>
+		public static bool Wait(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return condition();
 		}
 	}
 }

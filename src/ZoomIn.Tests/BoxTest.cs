@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,12 +12,9 @@ namespace ZoomIn.Tests
 	{
 		static Main OpenAway(int interval)
 		{
-			var config = App.Reset();
-			config.WriteInteger("/Window/Position", "Left", 300);
-			config.WriteInteger("/Window/Position", "Top", 300);
+			var config = App.Away();
 			config.WriteInteger("/Option", "Interval", interval);
-			config.Save();
-			return App.Open();
+			return App.Open(config);
 		}
 
 		[Fact]
@@ -28,9 +26,10 @@ namespace ZoomIn.Tests
 				App.Key(form, Keys.Left);
 				App.Key(form, Keys.Up);
 
-				var image = (Bitmap)App.View(form).Image;
-				Assert.Equal(Color.Black.ToArgb(), image.GetPixel(20, 20).ToArgb());
-				Assert.Equal(Color.White.ToArgb(), image.GetPixel(21, 21).ToArgb());
+				// The box is at (-1, -1): its first column and first row lie off the screen.
+				Assert.Equal(Color.Black.ToArgb(), App.Pixel(form, 20, 30).ToArgb());
+				Assert.Equal(Color.Black.ToArgb(), App.Pixel(form, 30, 20).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), App.Pixel(form, 21, 21).ToArgb());
 			}
 		}
 
@@ -50,7 +49,7 @@ namespace ZoomIn.Tests
 		}
 
 		[Fact]
-		public void DragHoldsCapturesWithinIntervalAndShowsScreenAfterRelease()
+		public void DragShowsBoxHoldsCapturesWithinIntervalAndShowsScreenAfterRelease()
 		{
 			using (var patch = App.Patch(Color.Red, new Rectangle(700, 100, 300, 300)))
 			using (var form = OpenAway(60000))
@@ -60,9 +59,13 @@ namespace ZoomIn.Tests
 				Point target = view.PointToClient(new Point(850, 250));
 				App.Mouse(view, "Down", 50, 50);
 				App.Mouse(view, "Move", target.X, target.Y);
+
+				var box = Application.OpenForms.OfType<Box>().Single(shown => shown.Visible);
+				Assert.Equal(new Point(850 - box.Width / 2, 250 - box.Height / 2), box.Location);
 				Assert.Same(before, view.Image);
 
 				App.Mouse(view, "Up", target.X, target.Y);
+				Assert.False(box.Visible);
 				var image = (Bitmap)view.Image;
 				Assert.Equal(Color.Red.ToArgb(), image.GetPixel(image.Width / 2, image.Height / 2).ToArgb());
 			}
