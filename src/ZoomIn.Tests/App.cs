@@ -72,7 +72,7 @@ namespace ZoomIn.Tests
 
 		public static Color Pixel(Form form, int x, int y)
 		{
-			return Color.FromArgb(((Bitmap)View(form).Image).GetPixel(x, y).ToArgb());
+			return ((Bitmap)View(form).Image).GetPixel(x, y);
 		}
 
 		/// <summary>

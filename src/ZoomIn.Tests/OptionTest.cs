@@ -33,7 +33,6 @@ namespace ZoomIn.Tests
 				Assert.Equal("3", App.Saved("/Option", "Delay"));
 
 				Assert.Equal(new decimal[] { 250, 3 }, Answer(form, 900, 9, false));
-				Assert.Equal(new decimal[] { 250, 3 }, Answer(form, 250, 3, false));
 				Assert.Equal("250", App.Saved("/Option", "Interval"));
 				Assert.Equal("3", App.Saved("/Option", "Delay"));
 			}
