@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -66,6 +67,8 @@ namespace ZoomIn.Tests
 
 				App.Mouse(view, "Up", target.X, target.Y);
 				Assert.False(box.Visible);
+				// The view's image that a capture replaces is released.
+				Assert.Throws<ArgumentException>(() => before.Width);
 				var image = (Bitmap)view.Image;
 				Assert.Equal(Color.Red.ToArgb(), image.GetPixel(image.Width / 2, image.Height / 2).ToArgb());
 			}

@@ -20,10 +20,10 @@ namespace ZoomIn
 			Graphics graphics = e.Graphics;
 			// Border.
 			Rectangle rect = new Rectangle(
-				e.ClipRectangle.X,
-				e.ClipRectangle.Y,
-				e.ClipRectangle.Width - 1,
-				e.ClipRectangle.Height - 1
+				ClientRectangle.X,
+				ClientRectangle.Y,
+				ClientRectangle.Width - 1,
+				ClientRectangle.Height - 1
 			);
 			// DrawRectangle covers Width+1 by Height+1 pixels, so without the minus one the right
 			// and bottom edges are cut off.

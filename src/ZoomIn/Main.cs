@@ -647,7 +647,8 @@ namespace ZoomIn
 				return;
 		
 			// bufbmp holds the raw unzoomed screen pixels and is what copy, delayed copy and save
-			// use; it is replaced on every capture.
+			// use; it is replaced on every capture, and the one it replaces is released.
+			if (bufbmp != null) bufbmp.Dispose();
 			bufbmp = new Bitmap(box.Width, box.Height, PixelFormat.Format24bppRgb);
 			// Output size is source size times zoom plus one ruler band on the top and left; e.g.
 			// a 30x20 box at zoom 4 with ruler 20 gives 140x100.
@@ -812,7 +813,9 @@ namespace ZoomIn
 					minorGridPen.Dispose();
 				}
 				
+				Image oldbmp = parent.Image;
 				parent.Image = newbmp;
+				if (oldbmp != null) oldbmp.Dispose();
 				
 			} finally {
 				newg.Dispose();
