@@ -30,6 +30,16 @@ namespace ZoomIn.Tests
 			Assert.True(again.ReadBool("/a", "flag", false));
 			Assert.Equal(9, again.ReadInteger("/a", "empty", 9));
 			Assert.True(again.ReadBool("/a", "missing", true));
+
+			// Comments under the root, inside a section and before a value are no settings.
+			string file = Path.Combine(Common.UserDirectory, Common.DefaultConfigName);
+			File.WriteAllText(file, File.ReadAllText(file).Replace("<a class=\"section\">", "<!-- c --><a class=\"section\"><!-- c -->").Replace("-3<", "<!-- c -->-3<"));
+			Assert.Equal(-3, Common.GetUserConfig().ReadInteger("/a", "number", 0));
+
+			// A file that is not well-formed is kept aside before a save overwrites it.
+			File.WriteAllText(file, "<configuration><a");
+			Common.GetUserConfig().Save();
+			Assert.Equal("<configuration><a", File.ReadAllText(file + ".bak"));
 		}
 
 		[Fact]
@@ -53,6 +63,15 @@ namespace ZoomIn.Tests
 				Assert.Equal("1", again.ReadString("", "top", null));
 				Assert.Equal("a;b", again.ReadString("表示", "url", null));
 				Assert.Equal("4倍", again.ReadString("倍率", "zoom", null));
+
+				// A key written to the default section after a named one is loaded reads back there.
+				File.WriteAllText(path, "[表示]\r\nurl=a\r\n", sjis);
+				config = Config.factory("ini", new Dictionary<string, object> { { "filename", path } });
+				config.WriteString("", "top", "2");
+				config.Save();
+				again = Config.factory("ini", new Dictionary<string, object> { { "filename", path } });
+				Assert.Equal("2", again.ReadString("", "top", null));
+				Assert.Null(again.ReadString("表示", "top", null));
 			}
 			finally
 			{

@@ -85,7 +85,13 @@ namespace Com.Syranex
 		public override void Save(string filename)
 		{
 			List<string> lines = new List<string>();
-			foreach (string section in buf.Keys)
+			// The default section goes first, where Load reads keys before any header.
+			List<string> sections = new List<string>(buf.Keys);
+			if (sections.Remove(DEF_SECTION))
+			{
+				sections.Insert(0, DEF_SECTION);
+			}
+			foreach (string section in sections)
 			{
 				// The default section gets no header line, and a blank line follows every section.
 				if (string.Compare(section, DEF_SECTION, true) != 0)

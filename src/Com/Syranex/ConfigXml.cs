@@ -52,6 +52,8 @@ namespace Com.Syranex
 				catch (Exception e)
 				{
 					Console.WriteLine(e.Message);
+					// A later save overwrites the file, so the one that could not be read is kept.
+					File.Copy(filename, filename + ".bak", true);
 				}
 			}
 		}
@@ -88,8 +90,12 @@ namespace Com.Syranex
 		protected virtual void AddSection(XmlNode node, Dictionary<string, object> hash)
 		{
 			// Each child of the root is read by its class attribute: "section" recurses, "array"
-			// collects "element" children, and anything else is a leaf taking its first child's
-			// text, or an empty string when it has none.
+			// collects "element" children, and anything else is a leaf taking its text, or an empty
+			// string when it has none. Comments and other nodes that are not elements are skipped.
+			if (!(node is XmlElement))
+			{
+				return;
+			}
 			if (string.Compare((node as XmlElement).GetAttribute(CLASS), SECTION, true) == 0)
 			{
 				Dictionary<string, object> value = new Dictionary<string, object>();
@@ -113,7 +119,7 @@ namespace Com.Syranex
 				string value = string.Empty;
 				if (node.ChildNodes.Count > 0)
 				{
-					value = node.ChildNodes[0].Value;
+					value = node.InnerText;
 				}
 				hash[node.Name] = value;
 			}
@@ -145,8 +151,8 @@ namespace Com.Syranex
 				foreach (string hash_key in (value as Dictionary<string, object>).Keys)
 				{
 					AddElement(xml, new_element, hash_key, (value as Dictionary<string, object>)[hash_key]);
-					element.AppendChild(new_element);
 				}
+				element.AppendChild(new_element);
 			}
 			else if (value is List<Dictionary<string, object>>)
 			{
@@ -155,8 +161,8 @@ namespace Com.Syranex
 				foreach (Dictionary<string, object> list in value as List<Dictionary<string, object>>)
 				{
 					AddHash(xml, new_element, list);
-					element.AppendChild(new_element);
 				}
+				element.AppendChild(new_element);
 			}
 			else
 			{
@@ -175,8 +181,8 @@ namespace Com.Syranex
 			foreach (string key in value.Keys)
 			{
 				AddElement(xml, new_element, key, value[key]);
-				element.AppendChild(new_element);
 			}
+			element.AppendChild(new_element);
 		}
 
 		/// <summary>
