@@ -902,8 +902,8 @@ namespace ZoomIn
 		/// </summary>
 		private void SetBoxSize(PictureBox parent, Box box)
 		{
-			double width = (double)parent.Width - ruler;
-			double height = (double)parent.Height - ruler;
+			double width = parent.Width - ruler;
+			double height = parent.Height - ruler;
 			
 			box.Width = (int)Math.Ceiling(width / zoom) + 1;
 			box.Height = (int)Math.Ceiling(height / zoom) + 1;
@@ -977,15 +977,14 @@ namespace ZoomIn
 		}
 		#endregion
 		
-		#region getColor10
+		#region GetColor10
 		/// <summary>
 		/// Removes the padding that the status format adds for alignment; "  0  12 255" becomes "0
 		/// 12 255".
 		/// </summary>
 		private string GetColor10()
 		{
-			string buf = barColor10.Text;
-			string[] tokens = buf.Split(new Char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
+			string[] tokens = barColor10.Text.Split(new Char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 			return string.Join(" ", tokens);
 		}
 		#endregion
@@ -1007,9 +1006,7 @@ namespace ZoomIn
 		#region mnuBoxCopyBoth_Click
 		void mnuBoxCopyBoth_Click(object sender, EventArgs e)
 		{
-			string value = GetColor10() + Environment.NewLine + barColor16.Text;
-				
-			Clipboard.SetText(value);
+			Clipboard.SetText(GetColor10() + Environment.NewLine + barColor16.Text);
 		}
 		#endregion
 		
@@ -1115,8 +1112,8 @@ namespace ZoomIn
 			// effect at the next interval-limited capture.
 			using (Option frm = new Option())
 			{
-				frm.edtInterval.Value = (decimal)interval;
-				frm.edtDelay.Value = (decimal)delay;
+				frm.edtInterval.Value = interval;
+				frm.edtDelay.Value = delay;
 				if (frm.ShowDialog() == DialogResult.OK)
 				{
 					interval = (int)frm.edtInterval.Value;
