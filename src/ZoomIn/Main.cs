@@ -470,8 +470,8 @@ namespace ZoomIn
 			
 			Config config = Common.GetUserConfig();
 			
-			Left = config.ReadInteger("/Window/Position", "Left", RULERSIZE);
-			Top = config.ReadInteger("/Window/Position", "Top", RULERSIZE);
+			Left = config.ReadInteger("/Window/Position", "Left", 20);
+			Top = config.ReadInteger("/Window/Position", "Top", 20);
 			Width = config.ReadInteger("/Window/Size", "Width", 320);
 			Height = config.ReadInteger("/Window/Size", "Height", 180);
 			if (config.ReadBool("/Window", "Maximized", false)) WindowState = FormWindowState.Maximized;
@@ -556,7 +556,7 @@ namespace ZoomIn
 		{
 			if (boxCopy.Capture)
 			{
-				// move box when right mouse dragged. 
+				// move box when left mouse dragged. 
 				MoveBox(boxCopy, box, e);
 			}
 			else
