@@ -110,7 +110,7 @@ namespace Com.Syranex
 				string[] separator = {"\n"};
 				// CRLF and CR become LF first, so "a\r\nb\rc" gives a, b, c. A trailing newline
 				// leaves an empty last entry.
-				string[] values = Convert.ToString(value).Replace("\r\n", "\n").Replace("\r", "\n").Split(separator, StringSplitOptions.None);
+				string[] values = value.Replace("\r\n", "\n").Replace("\r", "\n").Split(separator, StringSplitOptions.None);
 				return new List<string>(values);
 			}
 			return new List<string>();

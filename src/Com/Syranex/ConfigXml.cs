@@ -191,8 +191,8 @@ namespace Com.Syranex
 		protected virtual List<string> GetKeys(string section)
 		{
 			string[] sep = { "/" };
-			string[] span = section.Split(sep, StringSplitOptions.RemoveEmptyEntries);
-			return new List<string>(span);
+			string[] keys = section.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+			return new List<string>(keys);
 		}
 
 		/// <summary>
@@ -258,8 +258,8 @@ namespace Com.Syranex
 			if (items != string.Empty)
 			{
 				string[] sep = { "\n" };
-				string[] span = Convert.ToString(items).Replace("\r\n", "\n").Replace("\r", "\n").Split(sep, StringSplitOptions.None);
-				return new List<string>(span);
+				string[] values = items.Replace("\r\n", "\n").Replace("\r", "\n").Split(sep, StringSplitOptions.None);
+				return new List<string>(values);
 			}
 			else
 			{
